@@ -93,7 +93,7 @@ public class Car : MonoBehaviour {
     public void Restart(bool day, int currentColor, Boolean doorsOpened, Boolean trunkOpened)
     {
         SetDayLight(day);
-        SetColor(0);
+        SetColor(currentColor);
 
         // Hide deactivates the car, so it is shown again before its animators receive triggers.
         gameObject.SetActive(true);
