@@ -48,7 +48,6 @@ SceneManager.sceneLoaded += (scene, mode) =>
 	info._urlOfficialSiteCivic = "https://example.com/civic";
 	info._urlOfficialSiteFit = "https://example.com/fit";
 	info._urlOfficialSiteHrv = "https://example.com/hrv";
-	info.gameObject.SetActive(false);
 
 	Set(Add<InformationPopup>("InformationPopup"), "_txtInfo", popupText = Add<Text>("TxtInfo"));
 	lightSwitch = Add<LightSwitch>("LightSwitch");
