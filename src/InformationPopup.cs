@@ -59,6 +59,10 @@ public class InformationPopup : MonoBehaviour
 
 	private void Update()
 	{
+		// No facts until a car is selected.
+		if (texts == null)
+			return;
+
 		currentTime += Time.deltaTime;
 		
 		if (currentTime >= _timeBetweenTexts) 

@@ -191,6 +191,8 @@ public class ScriptTests
 		popup.gameObject.SendMessage("Awake");
 		try
 		{
+			Time.deltaTime = 3;
+			popup.gameObject.SendMessage("Update");
 			gameManager.SelectCar(1);
 			string first = text.text;
 			Assert.Contains(first, fit);
